@@ -76,7 +76,7 @@ public class MenuCrystal : MonoBehaviour
         //上區
         if (mypos.y > 109)
         {
-            if (i == -1 && wayIndex > 4) { wayIndex = Random.Range(1, 5); }
+            if (i == -1 && (wayIndex > 4 || wayIndex == 0)) { wayIndex = Random.Range(1, 5); }
             if (i == 1 && wayIndex > 7) { wayIndex = Random.Range(4, 8); }
             if ((wayIndex == 0 || wayIndex > 7) && i == 0) { wayIndex = Random.Range(1, 8); }
             if (wayIndex > 11) { wayIndex -= 12; }

@@ -8,7 +8,7 @@ public class StoryTests
     public void TalkMovesByEnterOrGAndHandsOverToPlay()
     {
         Title();
-        Key(Enter);
+        Key(Return);
         Key();
         Assert.Equal(0, GameController.clickNumber);
         Assert.Equal(Conversation.Talk[0].Say, Text("TalkText"));
@@ -16,13 +16,13 @@ public class StoryTests
         Assert.False(Shown("HP"));
         Key(G);
         Assert.Equal("red", Get<UnityEngine.UI.Image>("Portrait").sprite.name);
-        Key(Enter);
+        Key(Return);
         Key();
         Assert.Equal("start", Act);
         Assert.False(Shown("Talk"));
         Assert.True(Shown("HP") && Shown("Skill") && Shown("Coin"));
         Assert.Equal(3, GameController.step);
-        Key(Enter);
+        Key(Return);
         Assert.Equal("start", Act);
     }
 
@@ -31,7 +31,7 @@ public class StoryTests
     {
         NewGame();
         Place(97, 22);
-        Hold(Right, 0.5f);
+        Hold(RightArrow, 0.5f);
         Assert.Equal(Conversation.Act("sword") + 1, GameController.clickNumber);
         Assert.True(Get<Collider2D>("結界1").isTrigger);
         Wait(2);
@@ -40,7 +40,7 @@ public class StoryTests
         Key();
         Assert.Equal("boss", Act);
         Place(298, 2);
-        Hold(Right, 0.5f);
+        Hold(RightArrow, 0.5f);
         Assert.Equal(Conversation.Act("boss") + 1, GameController.clickNumber);
         Assert.True(Shown("BossWall"));
         Key(G);
