@@ -35,7 +35,7 @@ public class StoryTests
         Assert.Equal(Conversation.Act("sword") + 1, GameController.clickNumber);
         Assert.True(Get<Collider2D>("結界1").isTrigger);
         Wait(2);
-        Assert.InRange(Pos("red0").y, 1.8f, 2.0f);
+        Assert.Equal(1.8f, Pos("red0").y, 2);
         Key(G);
         Key();
         Assert.Equal("boss", Act);

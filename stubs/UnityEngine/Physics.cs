@@ -57,6 +57,8 @@ namespace UnityEngine
     public static class Physics2D
     {
         const float skin = 0.01f;
+        /// <summary>Ground friction as the engine's default material gives a body standing on the ground.</summary>
+        const float friction = 0.4f * 9.81f;
         static readonly HashSet<(int, int)> ignored = new HashSet<(int, int)>();
         static HashSet<(Collider2D, Collider2D)> contacts = new HashSet<(Collider2D, Collider2D)>();
 
@@ -72,14 +74,19 @@ namespace UnityEngine
         static bool Overlap((Vector2 min, Vector2 max) a, (Vector2 min, Vector2 max) b, float grow) =>
             a.min.x < b.max.x + grow && b.min.x < a.max.x + grow && a.min.y < b.max.y + grow && b.min.y < a.max.y + grow;
 
+        static (Collider2D, Collider2D) Pair(Collider2D a, Collider2D b) => a.order < b.order ? (a, b) : (b, a);
+
         /// <summary>Moves the bodies, then sends the contact messages of pairs that met or parted.</summary>
         internal static void Step()
         {
             List<Collider2D> all = Colliders();
+            HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
             foreach (Rigidbody2D body in GameObject.all.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Rigidbody2D>()).ToList())
             {
                 List<Collider2D> own = all.Where(c => !c.isTrigger && c.body == body).ToList();
                 List<Collider2D> solid = body.isKinematic ? new List<Collider2D>() : all.Where(c => !c.isTrigger && c.body != body).ToList();
+                if (!body.isKinematic)
+                    body.velocity.x = Math.Sign(body.velocity.x) * Math.Max(0, Math.Abs(body.velocity.x) - friction * Time.deltaTime);
                 Vector2 v = body.velocity * Time.deltaTime;
                 for (int axis = 0; axis < 2; axis++)
                 {
@@ -95,8 +102,8 @@ namespace UnityEngine
                             float bLo = axis == 0 ? bmin.x : bmin.y, bHi = axis == 0 ? bmax.x : bmax.y;
                             bool across = axis == 0 ? amin.y < bmax.y && bmin.y < amax.y : amin.x < bmax.x && bmin.x < amax.x;
                             if (!across) continue;
-                            if (d > 0 && bLo >= aHi - skin && bLo - aHi < d) { d = Math.Max(0, bLo - aHi); stopped = true; }
-                            if (d < 0 && bHi <= aLo + skin && bHi - aLo > d) { d = Math.Min(0, bHi - aLo); stopped = true; }
+                            if (d > 0 && bLo >= aHi - skin && bLo - aHi < d) { d = Math.Max(0, bLo - aHi); stopped = true; now.Add(Pair(a, b)); }
+                            if (d < 0 && bHi <= aLo + skin && bHi - aLo > d) { d = Math.Min(0, bHi - aLo); stopped = true; now.Add(Pair(a, b)); }
                         }
                     body.transform.position += axis == 0 ? new Vector3(d, 0, 0) : new Vector3(0, d, 0);
                     if (stopped) body.velocity = axis == 0 ? new Vector2(0, body.velocity.y) : new Vector2(body.velocity.x, 0);
@@ -104,14 +111,13 @@ namespace UnityEngine
             }
 
             all = Colliders();
-            HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < all.Count; i++)
                 for (int j = i + 1; j < all.Count; j++)
                 {
                     Collider2D a = all[i], b = all[j];
                     Rigidbody2D ab = a.body, bb = b.body;
                     if ((ab == null && bb == null) || ab == bb || !Meet(a, b)) continue;
-                    if (Overlap(a.Box, b.Box, a.isTrigger || b.isTrigger ? 0 : skin)) now.Add((a, b));
+                    if (Overlap(a.Box, b.Box, a.isTrigger || b.isTrigger ? 0 : skin)) now.Add(Pair(a, b));
                 }
             foreach ((Collider2D a, Collider2D b) in now.Where(p => !contacts.Contains(p)).ToList())
             {
@@ -139,7 +145,7 @@ namespace UnityEngine
                     if (m.enabled && g.activeInHierarchy) Engine.Send(m, message, arg);
         }
 
-        /// <summary>Where a ray from o along dir first meets the box, or -1.</summary>
+        /// <summary>Where a ray from o along dir first meets the box, or -1; grazing an edge is no hit.</summary>
         static float Enter(Vector2 o, Vector2 dir, (Vector2 min, Vector2 max) box)
         {
             double lo = 0, hi = double.MaxValue;
@@ -147,12 +153,12 @@ namespace UnityEngine
             {
                 double p = axis == 0 ? o.x : o.y, d = axis == 0 ? dir.x : dir.y;
                 double min = axis == 0 ? box.min.x : box.min.y, max = axis == 0 ? box.max.x : box.max.y;
-                if (Math.Abs(d) < 1e-9) { if (p < min || p > max) return -1; continue; }
+                if (Math.Abs(d) < 1e-9) { if (p <= min + 1e-4 || p >= max - 1e-4) return -1; continue; }
                 double t1 = (min - p) / d, t2 = (max - p) / d;
                 lo = Math.Max(lo, Math.Min(t1, t2));
                 hi = Math.Min(hi, Math.Max(t1, t2));
             }
-            return lo <= hi ? (float)lo : -1;
+            return lo < hi - 1e-4 ? (float)lo : -1;
         }
 
         static RaycastHit2D Cast(Vector2 origin, Vector2 half, Vector2 direction, float distance, int layerMask)
