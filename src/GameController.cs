@@ -22,7 +22,8 @@ public class GameController : MonoBehaviour
 
     public SaveDate saveDate;
     public float totalTime;
-    protected float tempTime;
+    // The time of the last death; with none yet, its timers have long run out.
+    protected float tempTime = -2;
     protected int dead;
     public bool menuOn;
     protected BackBag backBag;
