@@ -182,8 +182,6 @@ public class GameController : MonoBehaviour
             BagMenu.SetActive(!BagMenu.activeSelf);
             bagChoose.anchoredPosition += new Vector2(0, 115 * bagIndex);
             bagIndex = 0;
-            backBag.bagcoin(0);
-            backBag.bagcookie(0);
             backBag.bagChange();
             return;
         }

@@ -65,7 +65,7 @@ public class PlayerController : MonoBehaviour
             return;
         }
         Boss_Move[] boss = hit.GetComponentsInParent<Boss_Move>();
-        if (boss.Length > 0 && boss[0].gameObject.name == "Boss")
+        if (boss.Length > 0)
             boss[0].hp -= GameController.weapons[0].attack;
         else
             hit.GetComponentInChildren<MonsterHurt>().hp -= GameController.weapons[0].attack;

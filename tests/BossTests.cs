@@ -34,6 +34,10 @@ public class BossTests
         Assert.True(Until(() => GameController.HP == 90, 1.5f));
 
         GameController.HP = 100000;
+        GameController.weapons.Add(Weapon.weapons[2]);
+        Hold(RightArrow, 1.5f);
+        Key(F);
+        Assert.Equal(352, Boss.hp);
         Boss.hp = 200;
         Assert.True(Until(() => Boss.status == Status.attack1, 2.5f));
         Assert.Equal("魔王血條14", Get<Image>("BossHP").sprite.name);

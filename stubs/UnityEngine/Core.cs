@@ -201,7 +201,8 @@ namespace UnityEngine
 
         internal bool IsUnder(Transform t) => this == t || (parent != null && parent.IsUnder(t));
 
-        Vector3 Scale => parent == null ? localScale : Mul(parent.Scale, localScale);
+        /// <summary>The world scale.</summary>
+        internal Vector3 Scale => parent == null ? localScale : Mul(parent.Scale, localScale);
         static Vector3 Mul(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
 
         /// <summary>World position: a child follows its parent, mirrored by the parent's scale.</summary>
@@ -215,9 +216,6 @@ namespace UnityEngine
                 localPosition = new Vector3(d.x / s.x, d.y / s.y, s.z == 0 ? 0 : d.z / s.z);
             }
         }
-
-        /// <summary>The world scale, for the host's physics.</summary>
-        public Vector3 lossyScale => Scale;
 
         public Vector3 eulerAngles => rotation.eulerAngles;
 

@@ -21,7 +21,7 @@ namespace UnityEngine
         {
             get
             {
-                Vector3 s = transform.lossyScale, p = transform.position;
+                Vector3 s = transform.Scale, p = transform.position;
                 Vector2 c = new Vector2(p.x + offset.x * s.x, p.y + offset.y * s.y);
                 Vector2 h = new Vector2(Math.Abs(size.x * s.x) / 2, Math.Abs(size.y * s.y) / 2);
                 return (c - h, c + h);
@@ -43,7 +43,6 @@ namespace UnityEngine
     {
         public Collider2D collider;
         public float distance;
-        public Vector2 point;
     }
 
     public class Rigidbody2D : Component
@@ -173,7 +172,7 @@ namespace UnityEngine
                 float t = Enter(origin, dir, (min - half, max + half));
                 if (t < 0 || t > distance || t >= nearest) continue;
                 nearest = t;
-                best = new RaycastHit2D { collider = c, distance = t, point = origin + dir * t };
+                best = new RaycastHit2D { collider = c, distance = t };
             }
             return best;
         }
