@@ -53,7 +53,7 @@ public class GameController : MonoBehaviour
     {
         string slot = PlayerPrefs.GetString("choose", "");
         string json = PlayerPrefs.GetString(slot, "");
-        if (slot != "" && json != "")
+        if (json != "")
         {
             saveDate = JsonUtility.FromJson<SaveDate>(json);
             totalTime = PlayerPrefs.GetFloat("time" + slot, 0);
