@@ -1,7 +1,7 @@
 /*
  * The start: plays the host's part for the game. It builds each scene the game loads and runs one
  * frame for each typed line: key names pressed in that frame, "hold KEY SECONDS", "wait SECONDS",
- * "show" (every active text and image, and the player's position) or "quit".
+ * "show" (every active text and image, and where the player and the camera are) or "quit".
  */
 using System;
 using System.Collections.Generic;
@@ -58,7 +58,10 @@ public static class Program
             Image image = g.GetComponent<Image>();
             if (image != null && image.enabled) Console.WriteLine("{0}: [{1}] {2:0.00}", g.name, image.sprite ? image.sprite.name : "", image.fillAmount);
         }
-        GameObject player = GameObject.Find("red0");
-        if (player) Console.WriteLine("red0 位置 {0}", (Vector2)player.transform.position);
+        foreach (string name in new[] { "red0", "主要攝影機" })
+        {
+            GameObject g = GameObject.Find(name);
+            if (g) Console.WriteLine("{0} 位置 {1}", name, (Vector2)g.transform.position);
+        }
     }
 }
