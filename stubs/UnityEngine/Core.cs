@@ -56,9 +56,8 @@ namespace UnityEngine
             GameObject clone = Engine.Clone(original, null, map);
             clone.name = original.name + "(Clone)";
             foreach (Component c in map.Values.OfType<Component>())
-                for (Type t = c.GetType(); t != typeof(Component); t = t.BaseType)
-                    foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                        if (f.GetValue(c) is object v && map.TryGetValue(v, out object mapped)) f.SetValue(c, mapped);
+                foreach (FieldInfo f in Engine.Fields(c))
+                    if (f.GetValue(c) is object v && map.TryGetValue(v, out object mapped)) f.SetValue(c, mapped);
             clone.transform.position = position;
             clone.transform.rotation = rotation;
             Engine.Wake();
@@ -383,15 +382,21 @@ namespace UnityEngine
                 Component copy;
                 if (c == original.transform) copy = c is RectTransform ? (Component)clone.AddComponentUnwoken(new RectTransform()) : clone.transform;
                 else copy = clone.AddComponentUnwoken((Component)Activator.CreateInstance(c.GetType(), true));
-                for (Type t = c.GetType(); t != typeof(Component); t = t.BaseType)
-                    foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                        f.SetValue(copy, f.GetValue(c));
+                foreach (FieldInfo f in Fields(c)) f.SetValue(copy, f.GetValue(c));
                 map[c] = copy;
             }
             clone.transform.parent = parent;
             foreach (GameObject child in GameObject.all.Where(g => g.transform.parent == original.transform).ToList())
                 Clone(child, clone.transform, map);
             return clone;
+        }
+
+        /// <summary>A component's own fields, those of the engine's Component and Object left out.</summary>
+        internal static IEnumerable<FieldInfo> Fields(Component c)
+        {
+            for (Type t = c.GetType(); t != typeof(Component); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    yield return f;
         }
 
         static Component AddComponentUnwoken(this GameObject g, Component c)
