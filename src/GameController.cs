@@ -69,6 +69,8 @@ public class GameController : MonoBehaviour
         power = saveDate.power;
         HP = 100;
         dead = saveDate.dead;
+        step = 0;
+        shop = shoping = false;
 
         backBag = GetComponent<BackBag>();
         player = GameObject.FindGameObjectWithTag("Player").transform;
@@ -172,6 +174,7 @@ public class GameController : MonoBehaviour
         if (shop && !menuOn && (Input.GetKeyDown(EnterKey) || Input.GetKeyDown(KeyCode.Return)))
         {
             shoping = true;
+            step = 1;
         }
     }
 
@@ -180,6 +183,7 @@ public class GameController : MonoBehaviour
         if (Input.GetKeyDown(KeyController.BagKey) && !shoping && !System.activeSelf)
         {
             BagMenu.SetActive(!BagMenu.activeSelf);
+            step = 1;
             bagChoose.anchoredPosition += new Vector2(0, 115 * bagIndex);
             bagIndex = 0;
             backBag.bagChange();
@@ -223,6 +227,7 @@ public class GameController : MonoBehaviour
         if (Input.GetKeyDown(KeyCode.Escape) && !shoping && !BagMenu.activeSelf)
         {
             System.SetActive(!System.activeSelf);
+            step = 1;
         }
         else if (System.activeSelf && (Input.GetKeyDown(EnterKey) || Input.GetKeyDown(KeyCode.Return)))
         {

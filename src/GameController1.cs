@@ -84,6 +84,7 @@ public class GameController1 : GameController
         boss = GameObject.Find("Boss").GetComponent<Boss_Move>();
         Level(backBag.CrystalLevel[0]);
         base.Start();
+        seeBoss = true;
         if (GameController.clickNumber > Conversation.Act("sword") + 1)
         {
             lastShop = false;

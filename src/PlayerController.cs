@@ -20,6 +20,7 @@ public class PlayerController : MonoBehaviour
 
     void Awake()
     {
+        LR = 1;
         rig2 = GetComponent<Rigidbody2D>();
         animator = GetComponent<Animator>();
         skillManager = GetComponent<SkillManager>();

@@ -80,8 +80,11 @@ public class BagShopTests
     {
         NewGame();
         Bag.bagcoin(60);
+        Bag.CrystalLevel[0] = 5;
         OpenShop();
         Assert.True(Shown("shop2") && Shown("item2") && Shown("item3"));
+        Key(W);
+        Assert.Equal(26, Pos("red0").x, 1);
         Key(Return);
         Assert.Equal((55, 1), (Bag.coin, Bag.cookie));
         Key(DownArrow);

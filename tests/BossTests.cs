@@ -66,6 +66,7 @@ public class BossTests
         Key(G);
         Key();
         Assert.Equal("continue", Act);
+        Battle();
     }
 
     [Fact]

@@ -212,14 +212,32 @@ public class MenuTests
     }
 
     [Fact]
-    public void TheSystemPanelReturnsToTheTitle()
+    public void TheSystemPanelReturnsToTheTitleAndANewGameKeepsNoStateOfThePlay()
     {
         NewGame();
+        Place(26, 22);
+        Hold(LeftArrow, 0.1f);
         Key(Escape);
         Key();
         Assert.True(Shown("System"));
         Key(Return);
         Wait(1.1f);
         Assert.Equal("Menu", Scene);
+
+        Key(Return);
+        Key();
+        Hold(RightArrow, 0.5f);
+        Key(F);
+        Assert.Equal(0, Pos("red0").x);
+        Assert.DoesNotContain("Attack", Get<Animator>("red0").triggers);
+        Key(G);
+        Key(G);
+        Key();
+        Key(G);
+        Key();
+        Assert.False(Shown("Store"));
+        Bag.CrystalLevel[0] = 5;
+        Key(W);
+        Assert.Equal(15, Pos("red0").x, 1);
     }
 }
