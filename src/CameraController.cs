@@ -1,5 +1,6 @@
 /*
- * Keeps the camera over the player along x, and holds it still while boss is set.
+ * Keeps the camera over the player, and holds it still while boss is set: from the boss's reset
+ * after a death until the player is revived.
  */
 using UnityEngine;
 
@@ -15,9 +16,13 @@ public class CameraController : MonoBehaviour
 
     void LateUpdate()
     {
+        if (GameController.HP > 0)
+        {
+            boss = false;
+        }
         if (!boss)
         {
-            transform.position = new Vector3(player.position.x, transform.position.y, transform.position.z);
+            transform.position = new Vector3(player.position.x, player.position.y, transform.position.z);
         }
     }
 }

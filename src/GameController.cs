@@ -46,7 +46,6 @@ public class GameController : MonoBehaviour
     [SerializeField] RectTransform bagChoose;
 
     Transform player;
-    Vector3 entry;
     int bagIndex;
 
     void Awake()
@@ -84,7 +83,6 @@ public class GameController : MonoBehaviour
         {
             player.position = saveDate.position;
         }
-        entry = player.position;
         GetComponentInChildren<Transitions>().Transition(0);
     }
 
@@ -117,7 +115,6 @@ public class GameController : MonoBehaviour
         if (HP <= -1000 && totalTime - tempTime > 2)
         {
             HP = 100;
-            player.position = entry;
         }
     }
 

@@ -1,6 +1,7 @@
 /*
- * The player: walks and faces with the arrows, strikes with the equipped weapon, and loses HP to
- * whatever tagged "monster" it touches, except while the E skill's five seconds run.
+ * The player: in play, walks and faces with the arrows, strikes with the equipped weapon (a beaten
+ * boss takes no strike), and loses HP to whatever tagged "monster" it touches, except while the E
+ * skill's five seconds run.
  */
 using UnityEngine;
 using GalriTor;
@@ -66,9 +67,9 @@ public class PlayerController : MonoBehaviour
             return;
         }
         Boss_Move[] boss = hit.GetComponentsInParent<Boss_Move>();
-        if (boss.Length > 0)
+        if (boss.Length > 0 && boss[0].hp > 0)
             boss[0].hp -= GameController.weapons[0].attack;
-        else
+        else if (boss.Length == 0)
             hit.GetComponentInChildren<MonsterHurt>().hp -= GameController.weapons[0].attack;
     }
 
@@ -84,7 +85,7 @@ public class PlayerController : MonoBehaviour
 
     void Hurt(GameObject other)
     {
-        if (other.tag != "monster" || GameController.HP <= 0)
+        if (other.tag != "monster" || GameController.HP <= 0 || GameController.step != 3)
         {
             return;
         }

@@ -86,6 +86,12 @@ public class BossTests
         Assert.Equal(338.6f, Boss.transform.position.x, 1);
         Assert.False(Get<Collider2D>("Boss").enabled);
         Assert.False(Shown("BossHP") || Shown("BossWall"));
+        GameController.weapons.Add(Weapon.weapons[2]);
+        Place(336, 2);
+        Key(F);
+        Wait(0.6f);
+        Assert.Equal(-1000, Boss.hp);
+        Assert.Equal("continue", Act);
     }
 
     [Fact]
@@ -104,5 +110,7 @@ public class BossTests
         Wait(0.5f);
         Assert.Equal(100, GameController.HP);
         Assert.Equal(Conversation.Act("continue") + 1, GameController.clickNumber);
+        Assert.False(Get<CameraController>("主要攝影機").boss);
+        Assert.Equal(Pos("red0").x, Pos("主要攝影機").x);
     }
 }

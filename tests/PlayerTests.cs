@@ -225,15 +225,13 @@ public class PlayerTests
     }
 
     [Fact]
-    public void TheCameraFollowsThePlayerUnlessTheBossIsSet()
+    public void TheCameraFollowsThePlayerOnBothAxes()
     {
         NewGame();
         Hold(RightArrow, 1);
         Assert.Equal(Pos("red0").x, Pos("主要攝影機").x);
-        Get<CameraController>("主要攝影機").boss = true;
-        float x = Pos("主要攝影機").x;
-        Hold(RightArrow, 1);
-        Assert.Equal(x, Pos("主要攝影機").x);
+        Place(200, 2);
+        Assert.Equal((Vector2)Pos("red0"), (Vector2)Pos("主要攝影機"));
     }
 
     [Fact]

@@ -102,13 +102,17 @@ public class DeathTests
             Assert.Equal(0, Play.Get<UnityEngine.UI.Image>("HP").fillAmount);
             Play.Wait(2.1f);
             Assert.Equal(100, GameController.HP);
-            Assert.Equal(0, Play.Pos("red0").x);
+            Assert.Equal(20, Play.Pos("red0").x);
             if (death == 4)
             {
                 Assert.Equal("start", Play.Act);
                 break;
             }
             Assert.Equal(Conversation.Act(new[] { "", "continue", "die1", "die2" }[death]) + 1, GameController.clickNumber);
+            Play.Place(Play.Pos("蛇").x - 2, 22);
+            Play.Key();
+            Assert.Equal(100, GameController.HP);
+            Play.Place(20, 22);
             Play.Key(Play.G);
             Play.Key();
             Assert.Equal("start", Play.Act);
