@@ -32,6 +32,7 @@ public class BossTests
         Assert.True(Until(() => Boss.status == Status.attack2, 5));
         Assert.InRange(Boss.transform.position.x - Pos("red0").x, 0, 9.8f);
         Assert.True(Until(() => GameController.HP == 90, 1.5f));
+        Assert.Equal(new[] { "揮擊" }, Get<AudioSource>("Boss").played);
 
         GameController.HP = 100000;
         GameController.weapons.Add(Weapon.weapons[2]);

@@ -50,11 +50,17 @@ public class PlayerTests
         Wait(1);
         Assert.False(Shown("蝸牛"));
         Assert.Equal(99, GameController.monsterNumber);
+        Place(30, 22);
         Wait(10);
         Assert.True(Shown("蝸牛"));
         Assert.False(animator.GetBool("開關死亡"));
         Assert.Equal(20, snail.hp);
         Assert.Equal("蝸牛移動", animator.state);
+        for (int i = 0; i < 400; i++)
+        {
+            Key();
+            Assert.InRange(Pos("蝸牛").x, 51.5f, 58.5f);
+        }
     }
 
     [Fact]

@@ -162,9 +162,7 @@ namespace UnityEngine
     {
         public Coroutine StartCoroutine(IEnumerator routine)
         {
-            Engine.Routine r = new Engine.Routine { owner = this, it = routine };
-            Engine.routines.Add(r);
-            Engine.Step(r);
+            Engine.Start(this, routine);
             return new Coroutine();
         }
 
@@ -249,7 +247,7 @@ namespace UnityEngine
     /// <summary>Host side of the stand-in: loading, frames, messages and coroutines.</summary>
     public static class Engine
     {
-        internal class Routine { public MonoBehaviour owner; public IEnumerator it; public double wakeAt; public int frame; }
+        internal class Routine { public Component owner; public IEnumerator it; public double wakeAt; public int frame; }
 
         internal static int order, frameCount;
         internal static double now;
@@ -345,6 +343,14 @@ namespace UnityEngine
                 GameObject.all.Remove(child);
             }
             routines.RemoveAll(r => r.owner.destroyed);
+        }
+
+        /// <summary>Starts a coroutine of this component, run to its first yield at once.</summary>
+        internal static void Start(Component owner, IEnumerator it)
+        {
+            Routine r = new Routine { owner = owner, it = it };
+            routines.Add(r);
+            Step(r);
         }
 
         internal static void Step(Routine r)

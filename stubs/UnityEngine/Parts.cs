@@ -1,8 +1,10 @@
 // Stand-in for the Unity engine: animation, sound, sprites, UI text and images, saved preferences,
 // JSON and scene loading, kept as plain values that the host can read back.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text.Json;
 
 namespace UnityEngine
@@ -16,9 +18,29 @@ namespace UnityEngine
         public Dictionary<string, bool> bools = new Dictionary<string, bool>();
         public HashSet<string> triggers = new HashSet<string>();
         public string state;
-        public void SetBool(string name, bool value) { bools[name] = value; }
+        /// <summary>Host: the clips' events, as the scene holds them: when a trigger is set or a bool turns
+        /// true, that method is sent to this object with the argument (or none) that many seconds later.</summary>
+        public List<(string name, string method, object arg, float seconds)> events = new List<(string, string, object, float)>();
+        public void SetBool(string name, bool value)
+        {
+            if (value && !GetBool(name)) Fire(name);
+            bools[name] = value;
+        }
         public bool GetBool(string name) => bools.TryGetValue(name, out bool v) && v;
-        public void SetTrigger(string name) { triggers.Add(name); }
+        public void SetTrigger(string name) { triggers.Add(name); Fire(name); }
+
+        void Fire(string name)
+        {
+            foreach (var e in events)
+                if (e.name == name) Engine.Start(this, Event(e.method, e.arg, e.seconds));
+        }
+
+        IEnumerator Event(string method, object arg, float seconds)
+        {
+            yield return new WaitForSeconds(seconds);
+            foreach (MonoBehaviour m in gameObject.components.OfType<MonoBehaviour>().ToList())
+                Engine.Send(m, method, arg == null ? new object[0] : new[] { arg });
+        }
         public void ResetTrigger(string name) { triggers.Remove(name); }
         public void Play(string stateName) { state = stateName; }
     }

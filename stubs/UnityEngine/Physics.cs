@@ -124,7 +124,8 @@ namespace UnityEngine
                 Tell(a, b, trigger ? "OnTriggerEnter2D" : "OnCollisionEnter2D", trigger);
                 Tell(b, a, trigger ? "OnTriggerEnter2D" : "OnCollisionEnter2D", trigger);
             }
-            foreach ((Collider2D a, Collider2D b) in contacts.Where(p => !now.Contains(p) && p.Item1.Live && p.Item2.Live).ToList())
+            // A pair that parted, or one whose collider was disabled or deactivated, ends, as the engine's default does.
+            foreach ((Collider2D a, Collider2D b) in contacts.Where(p => !now.Contains(p)).ToList())
                 if (a.isTrigger || b.isTrigger)
                 {
                     Tell(a, b, "OnTriggerExit2D", true);
@@ -141,7 +142,7 @@ namespace UnityEngine
             if (body != null && body.gameObject != self.gameObject) targets.Add(body.gameObject);
             foreach (GameObject g in targets)
                 foreach (MonoBehaviour m in g.components.OfType<MonoBehaviour>().ToList())
-                    if (m.enabled && g.activeInHierarchy) Engine.Send(m, message, arg);
+                    if (m && m.enabled && g.activeInHierarchy) Engine.Send(m, message, arg);
         }
 
         /// <summary>Where a ray from o along dir first meets the box, or -1; grazing an edge is no hit.</summary>
