@@ -175,6 +175,7 @@ public class BackBag : MonoBehaviour
         // Traced at level 3: W needs 5-3 = 2 cookies and E needs 10-3 = 7. From level 5 the W line
         // becomes its ready text, and from level 10 the E line does too.
         lv.text = string.Format("lv.{0}", CrystalLevel[crystal]);
+        Q.text = string.Format("Q 向前發射火球\n    會傷害怪物");
         W.text = string.Format("W 大概需要  {0}片\n    餅乾恢復力量", 5 - CrystalLevel[crystal]);
         if (CrystalLevel[crystal] > 4)
         {

@@ -1,6 +1,7 @@
 /*
- * A monster's hp: a drop plays the hurt animation; at 0 or below the monster plays its death,
- * counts as beaten once, and a second later leaves for MonsterHome to bring it back with full hp.
+ * A monster's hp, shown by the length of its HP bar: a drop plays the hurt animation; at 0 or below
+ * the monster plays its death, counts as beaten once, and a second later leaves for MonsterHome to
+ * bring it back with full hp.
  */
 using System.Collections;
 using UnityEngine;
@@ -8,6 +9,7 @@ using UnityEngine;
 public class MonsterHurt : MonoBehaviour
 {
     public int hp;
+    [SerializeField] SpriteRenderer HP;
     int fullHp;
     int lastHp;
     bool dead;
@@ -40,6 +42,7 @@ public class MonsterHurt : MonoBehaviour
             StartCoroutine(Die());
         }
         lastHp = hp;
+        HP.transform.localScale = new Vector3(hp > 0 ? (float)hp / fullHp : 0, 1, 1);
     }
 
     IEnumerator Die()

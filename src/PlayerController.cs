@@ -1,6 +1,6 @@
 /*
  * The player: in play, walks and faces with the arrows, strikes with the equipped weapon (a beaten
- * boss takes no strike), and loses HP to whatever tagged "monster" it touches, except while the E
+ * boss takes no strike), and loses HP to whatever tagged "monster" or "bossAttack" it touches, except while the E
  * skill's five seconds run.
  */
 using UnityEngine;
@@ -85,7 +85,7 @@ public class PlayerController : MonoBehaviour
 
     void Hurt(GameObject other)
     {
-        if (other.tag != "monster" || GameController.HP <= 0 || GameController.step != 3)
+        if ((other.tag != "monster" && other.tag != "bossAttack") || GameController.HP <= 0 || GameController.step != 3)
         {
             return;
         }

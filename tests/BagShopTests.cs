@@ -32,6 +32,7 @@ public class BagShopTests
         Assert.Equal("     劍      裝備中\n攻擊力+2", Text("backbag0"));
         Assert.Equal("斷鋼神劍\n攻擊力+8", Text("backbag1"));
         Assert.Equal("lv.0", Text("lv"));
+        Assert.Equal("Q 向前發射火球\n    會傷害怪物", Text("Q"));
         Key(Return);
         Key();
         Assert.Equal(1, Bag.cookie);

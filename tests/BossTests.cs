@@ -31,7 +31,7 @@ public class BossTests
         Assert.Equal("魔王血條24", Get<Image>("BossHP").sprite.name);
         Assert.True(Until(() => Boss.status == Status.attack2, 5));
         Assert.InRange(Boss.transform.position.x - Pos("red0").x, 0, 9.8f);
-        Assert.True(Until(() => GameController.HP == 90, 1.5f));
+        Assert.True(Until(() => GameController.HP == 80, 1.5f));
         Assert.Equal(new[] { "揮擊" }, Get<AudioSource>("Boss").played);
 
         GameController.HP = 100000;
@@ -46,8 +46,11 @@ public class BossTests
         Boss.hp = 90;
         Assert.True(Until(() => Boss.status == Status.spit, 2.3f));
         Assert.True(Boss.lowHp);
+        int hp = GameController.HP;
+        Place(Boss.transform.position.x - 8, 2);
         Wait(2.3f);
         Assert.Equal(30, Obj("Attack3").transform.eulerAngles.z, 0);
+        Assert.Equal(hp - 10, GameController.HP);
 
         Boss.hp = 0;
         Key();

@@ -42,6 +42,7 @@ public class PlayerTests
         Key();
         Assert.Equal(12, snail.hp);
         Assert.Contains("觸發受傷", animator.triggers);
+        Assert.Equal(0.6f, Obj("蝸牛").transform.Find("血條").localScale.x, 3);
         Key(F);
         Key(F);
         Key();
@@ -81,9 +82,9 @@ public class PlayerTests
         Place(Pos("蛇").x - 3, 22);
         Hold(RightArrow, 0.3f);
         Assert.Equal(90, GameController.HP);
+        Place(30, 22);
         Wait(5);
         Assert.False(Shown("Fiiire"));
-        Place(30, 22);
         Place(Pos("蛇").x - 2, 22);
         Key();
         Assert.Equal(80, GameController.HP);
@@ -225,9 +226,15 @@ public class PlayerTests
         Assert.InRange(turned, max - 4.3f, max - 3.9f);
         Object.Destroy(wall);
 
-        Place(62, 22);
-        Wait(8);
-        Assert.InRange(Pos("蝸牛").x, 59.9f, 60.1f);
+        Assert.True(Until(() => Pos("蝸牛").x < 54 && Get<Rigidbody2D>("蝸牛").velocity.x < 0, 10));
+        Place(Pos("蝸牛").x + 3, 22);
+        float x = Pos("red0").x;
+        for (int i = 0; i < 600; i++)
+        {
+            Key();
+            Assert.InRange(Pos("蝸牛").x, 51.5f, x - 1.9f);
+        }
+        Assert.InRange(Pos("蝸牛").x, x - 2.1f, x - 1.9f);
     }
 
     [Fact]
