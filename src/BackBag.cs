@@ -121,9 +121,7 @@ public class BackBag : MonoBehaviour
     }
 
     /// <summary>
-    /// Slot i is filled only when the list holds more than i weapons. Otherwise that slot is
-    /// blanked and deeper slots are left alone, so with 2 weapons bag2 is cleared while bag3 and
-    /// bag4 keep their earlier text.
+    /// Slot i is filled only when the list holds more than i weapons.
     /// </summary>
     public void bagChange()
     {
@@ -154,22 +152,22 @@ public class BackBag : MonoBehaviour
                     }
                     else
                     {
-                        bag3.text = "";
+                        bag3.text = bag4.text = "";
                     }
                 }
                 else
                 {
-                    bag2.text = "";
+                    bag2.text = bag3.text = bag4.text = "";
                 }
             }
             else
             {
-                bag1.text = "";
+                bag1.text = bag2.text = bag3.text = bag4.text = "";
             }
         }
         else
         {
-            bag0.text = "";
+            bag0.text = bag1.text = bag2.text = bag3.text = bag4.text = "";
         }
 
         // Traced at level 3: W needs 5-3 = 2 cookies and E needs 10-3 = 7. From level 5 the W line

@@ -59,7 +59,7 @@ public class GameController : MonoBehaviour
         }
         else
         {
-            saveDate = new SaveDate { weapon = new List<int>(), CrystalLevel = new List<int> { 0 }, crystal = 0, note = "" };
+            saveDate = new SaveDate { weapon = new List<int>(), CrystalLevel = new List<int> { 0 }, crystal = 0, note = "0,1,2" };
         }
 
         clickNumber = saveDate.clickNumber;

@@ -69,11 +69,12 @@ public class BagShopTests
         Assert.Equal("W 瞬間向前移動\n    會穿透怪物", Text("W"));
         Assert.Equal("E  無敵 5秒\n    不會受到傷害", Text("E"));
         GameController.weapons.AddRange(new[] { Weapon.weapons[0], Weapon.weapons[1], Weapon.weapons[2] });
-        Bag.bagChange();
-        GameController.weapons.RemoveAt(2);
-        Bag.bagChange();
-        Assert.Equal("", Text("backbag2"));
-        Assert.Equal("", Text("backbag3"));
+        Key(Space);
+        Key(Space);
+        GameController.weapons.RemoveRange(1, 2);
+        Key(Space);
+        Key();
+        Assert.Equal("", Text("backbag1") + Text("backbag2"));
     }
 
     [Fact]

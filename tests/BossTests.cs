@@ -59,7 +59,7 @@ public class BossTests
         Assert.Equal(Conversation.Act("battle") + 1, GameController.clickNumber);
         Key();
         Assert.False(Shown("BossHP"));
-        Assert.Equal("5,6,7", Get<GameController>("Gamecontroller").saveDate.note);
+        Assert.Equal("0,1,2,5,6,7", Get<GameController>("Gamecontroller").saveDate.note);
         Key(G);
         Key();
         Assert.Equal("dieBoss", Act);

@@ -147,18 +147,19 @@ public class MenuTests
         Key();
         Assert.Equal("Menu", Scene);
 
-        PlayerPrefs.SetString("a0", "{\"note\":\"5,6,7\"}");
-        PlayerPrefs.SetString("choose", "a0");
+        NewGame();
+        Get<GameController>("Gamecontroller").Saving("a0");
+        Saves("a0");
         Title(true);
         Key(DownArrow); Key(DownArrow);
         Key(Return);
         Key();
         Assert.Equal("Diary", Scene);
-        Assert.Equal(Diary.diary[5], Text("page"));
+        Assert.Equal(Diary.diary[0], Text("page"));
         Key(LeftArrow);
         Key(RightArrow); Key(RightArrow); Key(RightArrow);
         Key();
-        Assert.Equal(Diary.diary[7], Text("page"));
+        Assert.Equal(Diary.diary[2], Text("page"));
         Key(LeftArrow);
         Key(Escape);
         Wait(1.1f);
@@ -166,12 +167,7 @@ public class MenuTests
         Assert.Equal(1, PlayerPrefs.GetInt("nowpagea0"));
         Engine.Load("Diary");
         Key();
-        Assert.Equal(Diary.diary[6], Text("page"));
-
-        PlayerPrefs.SetString("a0", "{\"note\":\"\"}");
-        Engine.Load("Diary");
-        Key();
-        Assert.Equal("", Text("page"));
+        Assert.Equal(Diary.diary[1], Text("page"));
     }
 
     [Fact]

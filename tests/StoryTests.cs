@@ -80,7 +80,7 @@ public class StoryTests
         hidden.AddComponent<EventCollider>().Event();
         Key();
         Assert.Equal(Conversation.Act("die3") + 1, GameController.clickNumber);
-        Assert.Equal("4,8,9,10", Get<GameController>("Gamecontroller").saveDate.note);
+        Assert.Equal("0,1,2,4,8,9,10", Get<GameController>("Gamecontroller").saveDate.note);
         Key(G);
         Key();
         Assert.Equal("start", Act);
