@@ -16,8 +16,8 @@ public class DiaryReader : MonoBehaviour
     void Awake()
     {
         slot = PlayerPrefs.GetString("choose", "");
-        SaveDate saveDate = JsonUtility.FromJson<SaveDate>(PlayerPrefs.GetString(slot, "{}"));
-        foreach (string n in (saveDate.note ?? "").Split(','))
+        SaveDate saveDate = JsonUtility.FromJson<SaveDate>(PlayerPrefs.GetString(slot));
+        foreach (string n in saveDate.note.Split(','))
         {
             if (n != "")
             {
@@ -25,10 +25,6 @@ public class DiaryReader : MonoBehaviour
             }
         }
         index = PlayerPrefs.GetInt("nowpage" + slot, 0);
-        if (index < 0 || index > notes.Count - 1)
-        {
-            index = 0;
-        }
     }
 
     void Start()

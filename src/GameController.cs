@@ -88,20 +88,6 @@ public class GameController : MonoBehaviour
 
     protected virtual void Update()
     {
-        totalTime += Time.deltaTime;
-        menuOn = shoping || BagMenu.activeSelf || System.activeSelf;
-
-        SystemOpen();
-        BagOpen();
-        Shoping();
-
-        if (!shoping && !System.activeSelf && !BagMenu.activeSelf)
-        {
-            step = 3;
-        }
-
-        Died();
-        ShowHP(HP);
     }
 
     protected virtual void Died()
@@ -120,18 +106,6 @@ public class GameController : MonoBehaviour
 
     protected virtual void Image(string who)
     {
-        switch (who)
-        {
-            case "red":
-                _Image.sprite = red;
-                break;
-            case "crystal":
-                _Image.sprite = crystal;
-                break;
-            default:
-                _Image.sprite = NoImage;
-                break;
-        }
     }
 
     protected void ShowHP(int hp)

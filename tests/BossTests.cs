@@ -48,7 +48,9 @@ public class BossTests
         Assert.True(Boss.lowHp);
         int hp = GameController.HP;
         Place(Boss.transform.position.x - 8, 2);
-        Wait(2.3f);
+        Wait(1.2f);
+        Key(Q);
+        Wait(1.08f);
         Assert.Equal(30, Obj("Attack3").transform.eulerAngles.z, 0);
         Assert.Equal(hp - 10, GameController.HP);
 

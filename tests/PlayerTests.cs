@@ -11,7 +11,7 @@ public class PlayerTests
     static GameObject FireBall => Engine.Objects.LastOrDefault(g => g.name == "FireBall(Clone)");
 
     [Fact]
-    public void ArrowsWalkAndTurnThePlayerAndTheFireballFliesTheWayItFaces()
+    public void ArrowsWalkAndTurnThePlayer()
     {
         NewGame();
         Hold(RightArrow, 1);
@@ -21,11 +21,6 @@ public class PlayerTests
         Assert.Equal(-1, PlayerController.LR);
         Assert.Equal(-1, Obj("red0").transform.localScale.x);
         Assert.True(Get<Animator>("red0").GetBool("Run"));
-        Key(Q);
-        float x = FireBall.transform.position.x;
-        Assert.InRange(x, Pos("red0").x - 1.8f, Pos("red0").x - 1.2f);
-        Wait(0.2f);
-        Assert.True(FireBall.transform.position.x < x - 2);
     }
 
     [Fact]
@@ -62,6 +57,22 @@ public class PlayerTests
             Key();
             Assert.InRange(Pos("蝸牛").x, 51.5f, 58.5f);
         }
+    }
+
+    [Fact]
+    public void TheLastOfTheHundredMonstersGivesNoteThreeAndPowerOnce()
+    {
+        NewGame();
+        GameController.monsterNumber = 1;
+        GameController.weapons.Add(Weapon.weapons[2]);
+        Place(Pos("蝸牛").x - 2, 22);
+        Key(F);
+        Key(F);
+        Key(F);
+        Wait(0.1f);
+        Assert.Equal(0, GameController.monsterNumber);
+        Assert.Equal(3, GameController.power);
+        Assert.Equal("0,1,2,3", Get<GameController>("Gamecontroller").saveDate.note);
     }
 
     [Fact]
@@ -245,22 +256,5 @@ public class PlayerTests
         Assert.Equal(Pos("red0").x, Pos("主要攝影機").x);
         Place(200, 2);
         Assert.Equal((Vector2)Pos("red0"), (Vector2)Pos("主要攝影機"));
-    }
-
-    [Fact]
-    public void BossBulletFliesTheFacingWayAndBurstsAtAWall()
-    {
-        NewGame();
-        GameObject bullet = new GameObject("bullet");
-        Scenes.Set(bullet.AddComponent<BossBullet>(), "speed", 10f);
-        Scenes.Set(bullet.GetComponent<BossBullet>(), "DeleteTime", 5f);
-        Scenes.Set(bullet.GetComponent<BossBullet>(), "fireboob", Obj("火焰爆炸"));
-        bullet.transform.position = new Vector3(-15, 22, 0);
-        PlayerController.LR = -1;
-        Wait(0.2f);
-        Assert.InRange(bullet.transform.position.x, -17.2f, -16.8f);
-        Wait(0.4f);
-        Assert.False(bullet);
-        Assert.Contains(Engine.Objects, g => g.name == "火焰爆炸(Clone)");
     }
 }

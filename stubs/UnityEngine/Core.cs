@@ -8,7 +8,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public enum KeyCode { None, UpArrow, DownArrow, LeftArrow, RightArrow, Return, G, F, Space, Escape, Q, W, E }
+    public enum KeyCode { UpArrow, DownArrow, LeftArrow, RightArrow, Return, G, F, Space, Escape, Q, W, E }
 
     [AttributeUsage(AttributeTargets.Field | AttributeTargets.Class)]
     public class SerializeField : Attribute { }
@@ -19,7 +19,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime => 0.02f;
-        public static float time => (float)Engine.now;
     }
 
     public static class Input
@@ -84,7 +83,6 @@ namespace UnityEngine
 
         internal void Attach(Component c) { c.gameObject = this; c.order = Engine.order++; components.Add(c); }
 
-        public GameObject gameObject => this;
         public bool activeSelf => active;
         public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
@@ -138,7 +136,6 @@ namespace UnityEngine
         internal bool awoken, started;
         public Transform transform => gameObject.transform;
         public override string name { get => gameObject.name; set => gameObject.name = value; }
-        public string tag => gameObject.tag;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
         public T[] GetComponentsInChildren<T>() => gameObject.GetComponentsInChildren<T>();
@@ -334,7 +331,6 @@ namespace UnityEngine
 
         static void Remove(Object o)
         {
-            if (o is Component c) { c.destroyed = true; c.gameObject.components.Remove(c); return; }
             GameObject g = (GameObject)o;
             foreach (GameObject child in GameObject.all.Where(x => x.transform.IsUnder(g.transform)).ToList())
             {

@@ -9,7 +9,6 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         public Vector2 size = new Vector2(1, 1);
-        public Vector2 offset;
         public bool isTrigger;
 
         internal bool Live => !destroyed && enabled && gameObject.activeInHierarchy;
@@ -22,9 +21,8 @@ namespace UnityEngine
             get
             {
                 Vector3 s = transform.Scale, p = transform.position;
-                Vector2 c = new Vector2(p.x + offset.x * s.x, p.y + offset.y * s.y);
                 Vector2 h = new Vector2(Math.Abs(size.x * s.x) / 2, Math.Abs(size.y * s.y) / 2);
-                return (c - h, c + h);
+                return ((Vector2)p - h, (Vector2)p + h);
             }
         }
     }
