@@ -3,7 +3,7 @@
  * keeps the bag, shop and HUD labels in step with it. bagcoin and bagcookie apply a delta and
  * redraw. bagChange and shopbagChange redraw the weapon slots from the static
  * GameController.weapons list, looking each entry up in Weapon.weapons by its No. bagChange also
- * redraws the level and W/E skill labels. Nothing here watches the weapon list, so call both slot
+ * redraws the level and Q/W/E skill labels. Nothing here watches the weapon list, so call both slot
  * methods again after it changes.
  */
 using System.Collections.Generic;

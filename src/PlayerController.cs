@@ -1,7 +1,7 @@
 /*
  * The player: in play, walks and faces with the arrows, strikes with the equipped weapon (a beaten
- * boss takes no strike), and loses HP to whatever tagged "monster" or "bossAttack" it touches, except while the E
- * skill's five seconds run.
+ * boss takes no strike), and loses HP to whatever tagged "monster" or "bossAttack" it touches,
+ * except while the E skill's five seconds run.
  */
 using UnityEngine;
 using GalriTor;
