@@ -28,6 +28,8 @@ public class BagShopTests
         Key(Space);
         Key();
         Assert.True(Shown("BagMenu"));
+        Key(Q);
+        Assert.DoesNotContain(Engine.Objects, g => g.name == "FireBall(Clone)");
         Assert.Equal("精靈餅乾  X  2\n小精靈恢復力量", Text("cookie0"));
         Assert.Equal("     劍      裝備中\n攻擊力+2", Text("backbag0"));
         Assert.Equal("斷鋼神劍\n攻擊力+8", Text("backbag1"));
