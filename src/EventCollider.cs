@@ -10,7 +10,7 @@ public class EventCollider : MonoBehaviour
     Collider2D collider;
     void Awake()
     {
-        collider = gameObject.GetComponent<Collider2D>();
+        if (gameObject) collider = gameObject.GetComponent<Collider2D>();
     }
     public void Event()
     {

@@ -4,7 +4,7 @@
  */
 using UnityEngine;
 
-[SerializeField]
+[System.Serializable]
 public class SaveDate : Item
 {
     //紀錄玩家座標

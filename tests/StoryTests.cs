@@ -64,7 +64,6 @@ public class StoryTests
         Assert.True(Get<Collider2D>("結界1").isTrigger);
         Assert.Equal(0, Obj("結界2").layer);
 
-        Expected = "EventCollider.Awake";
         GameObject sky = new GameObject("sky");
         sky.transform.position = new Vector3(0, 40, 0);
         EventCollider skyEvent = sky.AddComponent<EventCollider>();

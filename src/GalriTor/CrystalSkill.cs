@@ -17,6 +17,7 @@ namespace GalriTor
         private void Awake()
         {
             releaseSkill = GetComponent<neat.ReleaseSkill>();
+            CDRate();
         }
 
         public void CDRate()//技能冷卻

@@ -39,7 +39,7 @@ namespace neat
             RaycastHit2D hit = Physics2D.BoxCast(
             (Vector2)(Player.transform.position + Vector3.down * 0.1f),
             new Vector2(0.02f,3.8f), 0, (Vector2)Vector3.right * PlayerController.LR,
-            15, 1 << 2);
+            d, 1 << 2);
 
             if (hit.collider == null)
                 Player.transform.position += Vector3.right * d * PlayerController.LR;

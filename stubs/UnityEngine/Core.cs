@@ -10,7 +10,7 @@ namespace UnityEngine
 {
     public enum KeyCode { UpArrow, DownArrow, LeftArrow, RightArrow, Return, G, F, Space, Escape, Q, W, E }
 
-    [AttributeUsage(AttributeTargets.Field | AttributeTargets.Class)]
+    [AttributeUsage(AttributeTargets.Field)]
     public class SerializeField : Attribute { }
 
     [AttributeUsage(AttributeTargets.Field)]
