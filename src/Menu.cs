@@ -24,9 +24,9 @@ public class Menu : MonoBehaviour
     float time0;
     float time1;
     float time2;
-    int aa;
-    int a1;
-    int a2;
+    int menuState;
+    int systemIndex;
+    int saveIndex;
     string volumeText = "總  音  量：";
     string bgmText = "背景音量：  ";
     string seText = "音效音量：  ";
@@ -100,18 +100,18 @@ public class Menu : MonoBehaviour
 
     void Update()
     {
-        if (Input.GetKeyDown(KeyCode.DownArrow) && choose < mainMenu.Length - 1 && aa == 0)
+        if (Input.GetKeyDown(KeyCode.DownArrow) && choose < mainMenu.Length - 1 && menuState == 0)
         {
             choose++;
             image.transform.position += new Vector3(0, -56, 0);
         }
-        if (Input.GetKeyDown(KeyCode.UpArrow) && choose > 0 && aa == 0)
+        if (Input.GetKeyDown(KeyCode.UpArrow) && choose > 0 && menuState == 0)
         {
             choose--;
             image.transform.position += new Vector3(0, +56, 0);
         }
 
-        if ((Input.GetKeyDown(EnterKey) || Input.GetKeyDown(KeyCode.Return)) && aa == 0)
+        if ((Input.GetKeyDown(EnterKey) || Input.GetKeyDown(KeyCode.Return)) && menuState == 0)
         {
             switch (mainMenu[choose])
             {
@@ -119,7 +119,7 @@ public class Menu : MonoBehaviour
                     Stage();
                     break;
                 case MainMenu.載入遊戲:
-                    aa = 1;
+                    menuState = 1;
                     Save.SetActive(true);
                     StartCoroutine(saveMenu());
                     break;
@@ -134,7 +134,7 @@ public class Menu : MonoBehaviour
                     }
                     break;
                 case MainMenu.系統設定:
-                    aa = 4;
+                    menuState = 4;
                     System.SetActive(true);
                     StartCoroutine(systemMenu());
                     break;
@@ -144,9 +144,9 @@ public class Menu : MonoBehaviour
             }
         }
 
-        if (aa == 3 || aa == 6)
+        if (menuState == 3 || menuState == 6)
         {
-            aa = 0;
+            menuState = 0;
         }
     }
     void Stage()
@@ -163,7 +163,7 @@ public class Menu : MonoBehaviour
 
     IEnumerator systemMenu()
     {
-        while (aa == 4 || aa == 5)
+        while (menuState == 4 || menuState == 5)
         {
 
             if (volume[0] == 100)
@@ -210,10 +210,10 @@ public class Menu : MonoBehaviour
             system1.text = bgmText + string.Format("{0}", volume[1]);
             system2.text = seText + string.Format("{0}", volume[2]);
 
-            if (Input.GetKeyDown(KeyCode.DownArrow) && a1 < 3 & aa == 5)
+            if (Input.GetKeyDown(KeyCode.DownArrow) && systemIndex < 3 & menuState == 5)
             {
-                a1++;
-                if (a1 == 3)
+                systemIndex++;
+                if (systemIndex == 3)
                 {
                     choose1.anchoredPosition += new Vector2(-60, -90);
                     choose1.sizeDelta += new Vector2(-120, 0);
@@ -224,10 +224,10 @@ public class Menu : MonoBehaviour
                 }
             }
 
-            if (Input.GetKeyDown(KeyCode.UpArrow) && a1 > 0 & aa == 5)
+            if (Input.GetKeyDown(KeyCode.UpArrow) && systemIndex > 0 & menuState == 5)
             {
-                a1--;
-                if (a1 == 2)
+                systemIndex--;
+                if (systemIndex == 2)
                 {
                     choose1.anchoredPosition += new Vector2(60, 90);
                     choose1.sizeDelta += new Vector2(120, 0);
@@ -239,26 +239,26 @@ public class Menu : MonoBehaviour
 
             }
 
-            if (Input.GetKeyDown(KeyCode.Escape) && aa == 5)
+            if (Input.GetKeyDown(KeyCode.Escape) && menuState == 5)
             {
-                if (a1 == 3)
+                if (systemIndex == 3)
                 {
                     choose1.sizeDelta += new Vector2(120, 0);
                 }
                 choose1.anchoredPosition = new Vector2(195, 120);
-                a1 = 0;
-                aa = 6;
+                systemIndex = 0;
+                menuState = 6;
                 PlayerPrefs.SetString("audio", string.Format("{0}-{1}-{2}", volume[0], volume[1], volume[2]));
                 System.SetActive(false);
                 yield break;
             }
 
-            if ((Input.GetKeyDown(EnterKey) || Input.GetKeyDown(KeyCode.Return)) && aa == 5)
+            if ((Input.GetKeyDown(EnterKey) || Input.GetKeyDown(KeyCode.Return)) && menuState == 5)
             {
-                if (a1 == 3)
+                if (systemIndex == 3)
                 {
-                    a1 = 0;
-                    aa = 6;
+                    systemIndex = 0;
+                    menuState = 6;
                     choose1.anchoredPosition = new Vector2(195, 120);
                     choose1.sizeDelta += new Vector2(120, 0);
                     PlayerPrefs.SetString("audio", string.Format("{0}-{1}-{2}", volume[0], volume[1], volume[2]));
@@ -267,9 +267,9 @@ public class Menu : MonoBehaviour
                 }
             }
 
-            if (Input.GetKeyDown(KeyCode.RightArrow) && a1 < 3 & aa == 5)
+            if (Input.GetKeyDown(KeyCode.RightArrow) && systemIndex < 3 & menuState == 5)
             {
-                switch (a1)
+                switch (systemIndex)
                 {
                     case 0:
                         if (volume[0] < 100)
@@ -294,9 +294,9 @@ public class Menu : MonoBehaviour
                         break;
                 }
             }
-            if (Input.GetKeyDown(KeyCode.LeftArrow) && a1 < 3 & aa == 5)
+            if (Input.GetKeyDown(KeyCode.LeftArrow) && systemIndex < 3 & menuState == 5)
             {
-                switch (a1)
+                switch (systemIndex)
                 {
                     case 0:
                         if (volume[0] > 0)
@@ -323,7 +323,7 @@ public class Menu : MonoBehaviour
             }
 
             yield return null;
-            aa = 5;
+            menuState = 5;
         }
     }
 
@@ -338,24 +338,24 @@ public class Menu : MonoBehaviour
         switch (PlayerPrefs.GetString("choose", ""))
         {
             case "a0":
-                a2 = 0;
+                saveIndex = 0;
                 choose2.anchoredPosition = new Vector2(250, 150);
                 save0.text = save1.text;
                 break;
             case "a1":
-                a2 = 1;
+                saveIndex = 1;
                 choose2.anchoredPosition = new Vector2(250, 0);
                 save0.text = save2.text;
                 break;
             case "a2":
-                a2 = 2;
+                saveIndex = 2;
                 choose2.anchoredPosition = new Vector2(250, -150);
                 save0.text = save3.text;
                 break;
         }
-        while (aa == 2 || aa == 1)
+        while (menuState == 2 || menuState == 1)
         {
-            switch (a2)
+            switch (saveIndex)
             {
                 case 0:
                     save0.text = save1.text;
@@ -367,47 +367,47 @@ public class Menu : MonoBehaviour
                     save0.text = save3.text;
                     break;
             }
-            if (Input.GetKeyDown(KeyCode.DownArrow) && a2 < 2 & aa == 2)
+            if (Input.GetKeyDown(KeyCode.DownArrow) && saveIndex < 2 & menuState == 2)
             {
-                a2++;
+                saveIndex++;
                 choose2.anchoredPosition += new Vector2(0, -150);
             }
-            if (Input.GetKeyDown(KeyCode.UpArrow) && a2 > 0 && a2 < 3 & aa == 2)
+            if (Input.GetKeyDown(KeyCode.UpArrow) && saveIndex > 0 && saveIndex < 3 & menuState == 2)
             {
-                a2--;
+                saveIndex--;
                 choose2.anchoredPosition += new Vector2(0, +150);
             }
 
-            if (Input.GetKeyDown(KeyCode.RightArrow) && a2 < 3 & aa == 2)
+            if (Input.GetKeyDown(KeyCode.RightArrow) && saveIndex < 3 & menuState == 2)
             {
-                choose2.anchoredPosition += new Vector2(500, a2 * 150 - 250);
+                choose2.anchoredPosition += new Vector2(500, saveIndex * 150 - 250);
                 choose2.sizeDelta += new Vector2(-200, -70);
-                a2 = 3;
+                saveIndex = 3;
             }
 
-            if (Input.GetKeyDown(KeyCode.LeftArrow) && a2 == 3 & aa == 2)
+            if (Input.GetKeyDown(KeyCode.LeftArrow) && saveIndex == 3 & menuState == 2)
             {
-                a2 = 0;
+                saveIndex = 0;
                 choose2.sizeDelta += new Vector2(200, 70);
                 choose2.anchoredPosition += new Vector2(-500, 250);
             }
 
-            if (Input.GetKeyDown(KeyCode.Escape) && aa == 2)
+            if (Input.GetKeyDown(KeyCode.Escape) && menuState == 2)
             {
-                if (a2 == 3)
+                if (saveIndex == 3)
                 {
                     choose2.sizeDelta += new Vector2(200, 70);
                 }
                 choose2.anchoredPosition = new Vector2(250, 150);
-                a2 = 0;
-                aa = 3;
+                saveIndex = 0;
+                menuState = 3;
                 Save.SetActive(false);
                 yield break;
             }
 
-            if ((Input.GetKeyDown(EnterKey) || Input.GetKeyDown(KeyCode.Return)) && aa == 2)
+            if ((Input.GetKeyDown(EnterKey) || Input.GetKeyDown(KeyCode.Return)) && menuState == 2)
             {
-                switch (a2)
+                switch (saveIndex)
                 {
                     case 0:
                         if (PlayerPrefs.GetString("shopa0", " ") != " ")
@@ -428,8 +428,8 @@ public class Menu : MonoBehaviour
                         }
                         break;
                     case 3:
-                        a2 = 0;
-                        aa = 3;
+                        saveIndex = 0;
+                        menuState = 3;
                         choose2.anchoredPosition = new Vector2(250, 150);
                         choose2.sizeDelta += new Vector2(200, 70);
                         Save.SetActive(false);
@@ -438,7 +438,7 @@ public class Menu : MonoBehaviour
             }
 
             yield return null;
-            aa = 2;
+            menuState = 2;
         }
     }
 }

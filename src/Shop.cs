@@ -16,13 +16,13 @@ public class Shop : MonoBehaviour
     [SerializeField]
     private int item1,item2,item3;
 
-    private int aa = 10;
+    private int menuState = 10;
     private RectTransform choose1, choose2,choose3, choose4;
     private GameObject Save,Check,Shop2;
     private TMP_Text save0, save1, save2, save3,coin;
     private TMP_Text weapon0 ,weapon1 ,weapon2,bag1,bag2,bag3,bag4;
     private float time0,time1, time2;
-    private int a1, a2, a3, a4;
+    private int menuIndex, saveIndex, checkIndex, goodsIndex;
     BackBag BackBag;
     KeyCode EnterKey;
     bool OpenStore;
@@ -86,20 +86,20 @@ public class Shop : MonoBehaviour
         
         if (GameController.shoping && OpenStore)
         {
-            if (Input.GetKeyDown(KeyCode.DownArrow) && a1 < 2 && aa == 0)
+            if (Input.GetKeyDown(KeyCode.DownArrow) && menuIndex < 2 && menuState == 0)
             {
-                a1++;
+                menuIndex++;
                 choose1.anchoredPosition += new Vector2(0, -150);
             }
-            if (Input.GetKeyDown(KeyCode.UpArrow) && a1 > 0 && aa == 0)
+            if (Input.GetKeyDown(KeyCode.UpArrow) && menuIndex > 0 && menuState == 0)
             {
-                a1--;
+                menuIndex--;
                 choose1.anchoredPosition += new Vector2(0, 150);
             }
-            if (Input.GetKeyDown(KeyCode.Escape) && aa == 0)
+            if (Input.GetKeyDown(KeyCode.Escape) && menuState == 0)
             {
-                a1 = 0;
-                aa = 10;
+                menuIndex = 0;
+                menuState = 10;
                 
                 choose1.anchoredPosition = new Vector3(0, 150, 0);
                 GameController.shoping = false;
@@ -108,28 +108,28 @@ public class Shop : MonoBehaviour
 
             if (Input.GetKeyDown(EnterKey) || Input.GetKeyDown(KeyCode.Return))
             {
-                if (aa == 0)
+                if (menuState == 0)
                 {
-                    switch (a1)
+                    switch (menuIndex)
                     {
                         case 0:
-                           aa = 7; StartCoroutine(shopMenu());
+                           menuState = 7; StartCoroutine(shopMenu());
                             break;
                         case 1:
-                            aa = 1; StartCoroutine(saveMenu());
+                            menuState = 1; StartCoroutine(saveMenu());
                             break;
                         case 2:
-                            a1 = 0;
-                            aa = 10;
+                            menuIndex = 0;
+                            menuState = 10;
                             choose1.anchoredPosition = new Vector3(0, 150, 0);
                             GameController.shoping = false;
                             return;
                     }
                 }
             }
-            if (aa == 3|| aa == 10)
+            if (menuState == 3|| menuState == 10)
             {
-                aa = 0;
+                menuState = 0;
             }
 
         }
@@ -151,23 +151,23 @@ public class Shop : MonoBehaviour
 
         BackBag.shopbagChange();
         
-        while (aa > 6)
+        while (menuState > 6)
         {
             yield return null;
 
             if (Input.GetKeyDown(KeyCode.DownArrow))
             {
-                if (a4 < 3 || a4 == 10||a4 == 20)
+                if (goodsIndex < 3 || goodsIndex == 10||goodsIndex == 20)
                 {
-                    if (aa == 8)
+                    if (menuState == 8)
                     {
-                        a4++;
-                        if (a4 == 3)
+                        goodsIndex++;
+                        if (goodsIndex == 3)
                         {
                             choose4.anchoredPosition += new Vector2(0, -95);
                             choose4.sizeDelta += new Vector2(-80, -40);
                         }
-                        else if (a4 == 11 || a4 == 21)
+                        else if (goodsIndex == 11 || goodsIndex == 21)
                         {
                             choose4.anchoredPosition += new Vector2(0, -120);
                         }
@@ -178,15 +178,15 @@ public class Shop : MonoBehaviour
                     }
                 }
             }
-            if (Input.GetKeyDown(KeyCode.UpArrow) && a4 % 10 > 0 && aa == 8)
+            if (Input.GetKeyDown(KeyCode.UpArrow) && goodsIndex % 10 > 0 && menuState == 8)
             {
-                a4--;
-                if (a4 == 2)
+                goodsIndex--;
+                if (goodsIndex == 2)
                 {
                     choose4.anchoredPosition += new Vector2(0, 95);
                     choose4.sizeDelta += new Vector2(80, 40);
                 }
-                else if (a4 == 10 || a4 == 20)
+                else if (goodsIndex == 10 || goodsIndex == 20)
                 {
                     choose4.anchoredPosition += new Vector2(0, 120);
                 }
@@ -195,68 +195,68 @@ public class Shop : MonoBehaviour
                     choose4.anchoredPosition += new Vector2(0, 115);
                 }
             }
-            if (Input.GetKeyDown(KeyCode.RightArrow) && a4 % 10 < 3 && a4 < 20 && aa == 8)
+            if (Input.GetKeyDown(KeyCode.RightArrow) && goodsIndex % 10 < 3 && goodsIndex < 20 && menuState == 8)
             {
-                switch (a4)
+                switch (goodsIndex)
                 {
                     case 0:
                     case 1:
-                        a4 = 10;
+                        goodsIndex = 10;
                         choose4.anchoredPosition = new Vector2(510, -20);
                         break;
                     case 2:
-                        a4 = 11;
+                        goodsIndex = 11;
                         choose4.anchoredPosition = new Vector2(510, -140);
                         break;
                     case 10:
-                        a4 = 20;
+                        goodsIndex = 20;
                         choose4.anchoredPosition = new Vector2(810, -20);
                         break;
                     case 11:
-                        a4 = 21;
+                        goodsIndex = 21;
                         choose4.anchoredPosition = new Vector2(810, -140);
                         break;
                 }
             }
-            if (Input.GetKeyDown(KeyCode.LeftArrow) && a4 > 9 && aa == 8)
+            if (Input.GetKeyDown(KeyCode.LeftArrow) && goodsIndex > 9 && menuState == 8)
             {
-                switch (a4)
+                switch (goodsIndex)
                 {
                     case 10:
-                        a4 = 1;
+                        goodsIndex = 1;
                         choose4.anchoredPosition = new Vector2(180, 15);
                         break;
                     case 11:
-                        a4 = 2;
+                        goodsIndex = 2;
                         choose4.anchoredPosition = new Vector2(180, -100);
                         break;
                     case 20:
-                        a4 = 10;
+                        goodsIndex = 10;
                         choose4.anchoredPosition = new Vector2(510, -20);
                         break;
                     case 21:
-                        a4 = 11;
+                        goodsIndex = 11;
                         choose4.anchoredPosition = new Vector2(510, -140);
                         break;
                 }
             }
-            if (Input.GetKeyDown(KeyCode.Escape) && aa == 8)
+            if (Input.GetKeyDown(KeyCode.Escape) && menuState == 8)
             {
-                if (a4 == 3)
+                if (goodsIndex == 3)
                 {
                     choose4.sizeDelta = new Vector2(280, 120);
                 }
                 choose4.anchoredPosition = new Vector2(180, 130);
-                a4 = 0;
-                aa = 3;
+                goodsIndex = 0;
+                menuState = 3;
                 Shop2.SetActive(false);
                 yield break;
             }
             if (Input.GetKeyDown(EnterKey) || Input.GetKeyDown(KeyCode.Return))
             {
-                if (aa == 8)
+                if (menuState == 8)
                 {
-                    switch (a4)
+                    switch (goodsIndex)
                     {
                         case 0:
                             if (BackBag.coin >= item1)
@@ -314,8 +314,8 @@ public class Shop : MonoBehaviour
                             }
                             break;
                         case 3:
-                            a4 = 0;
-                            aa = 3;
+                            goodsIndex = 0;
+                            menuState = 3;
                             choose4.anchoredPosition = new Vector2(180, 130);
                             choose4.sizeDelta = new Vector2(280, 120);
                             Shop2.SetActive(false);
@@ -324,9 +324,9 @@ public class Shop : MonoBehaviour
 
                 }
             }
-            if (aa == 7)
+            if (menuState == 7)
             {
-                aa = 8;
+                menuState = 8;
             }
         }
 
@@ -335,7 +335,7 @@ public class Shop : MonoBehaviour
     IEnumerator saveMenu()
     {
         Save.SetActive(true);
-        while (aa > 0 && aa<7)
+        while (menuState > 0 && menuState<7)
         {
             time0 = PlayerPrefs.GetFloat("timea0", 0);
             time1 = PlayerPrefs.GetFloat("timea1", 0);
@@ -351,50 +351,50 @@ public class Shop : MonoBehaviour
              save3.text = string.Format("{0:00}:{1:00}:{2:00}\n{3}", Mathf.Floor(time2 / 3600), Mathf.Floor(time2 % 3600 / 60), Mathf.Floor(time2 % 60),
                PlayerPrefs.GetString("shopa2", " "));
 
-            if (Input.GetKeyDown(KeyCode.DownArrow) && a2 < 2 && aa == 2)
+            if (Input.GetKeyDown(KeyCode.DownArrow) && saveIndex < 2 && menuState == 2)
             {
-                a2++;
+                saveIndex++;
                 choose2.anchoredPosition += new Vector2(0, -150);
             }
-            if (Input.GetKeyDown(KeyCode.UpArrow) && a2 > 0 && a2 < 3 && aa == 2)
+            if (Input.GetKeyDown(KeyCode.UpArrow) && saveIndex > 0 && saveIndex < 3 && menuState == 2)
             {
-                a2--;
+                saveIndex--;
                 choose2.anchoredPosition += new Vector2(0, 150);
             }
-            if (Input.GetKeyDown(KeyCode.RightArrow) && a2 < 3 && aa == 2)
+            if (Input.GetKeyDown(KeyCode.RightArrow) && saveIndex < 3 && menuState == 2)
             {
-                choose2.anchoredPosition += new Vector2(500, 150 * a2 - 250);
+                choose2.anchoredPosition += new Vector2(500, 150 * saveIndex - 250);
                 choose2.sizeDelta += new Vector2(-200, -70);
-                a2 = 3;
+                saveIndex = 3;
             }
-            if (Input.GetKeyDown(KeyCode.LeftArrow) && a2 == 3 && aa == 2)
+            if (Input.GetKeyDown(KeyCode.LeftArrow) && saveIndex == 3 && menuState == 2)
             {
-                a2 = 0;
+                saveIndex = 0;
                 choose2.sizeDelta += new Vector2(200, 70);
                 choose2.anchoredPosition += new Vector2(-500, 250);
             }
-            if (Input.GetKeyDown(KeyCode.Escape) && aa == 2)
+            if (Input.GetKeyDown(KeyCode.Escape) && menuState == 2)
             {
-                if (a2 == 3)
+                if (saveIndex == 3)
                 {
                     choose2.sizeDelta += new Vector2(200, 70);
                 }
                 choose2.anchoredPosition = new Vector2(250, 150);
-                a2 = 0;
-                aa = 3;
+                saveIndex = 0;
+                menuState = 3;
                 Save.SetActive(false);
                 yield break;
             }
             if (Input.GetKeyDown(EnterKey) || Input.GetKeyDown(KeyCode.Return))
             {
-                if (aa == 2)
+                if (menuState == 2)
                 {
-                    switch (a2)
+                    switch (saveIndex)
                     {
                         case 0:
                             if (PlayerPrefs.GetString("shopa0", "") != "")
                             {
-                                aa = 4;
+                                menuState = 4;
                                 StartCoroutine(check("a0"));
                             }
                             else
@@ -406,7 +406,7 @@ public class Shop : MonoBehaviour
                         case 1:
                             if (PlayerPrefs.GetString("shopa1", "") != "")
                             {
-                                aa = 4;
+                                menuState = 4;
                                 StartCoroutine(check("a1"));
                             }
                             else
@@ -418,7 +418,7 @@ public class Shop : MonoBehaviour
                         case 2:
                             if (PlayerPrefs.GetString("shopa2", "") != "")
                             {
-                                aa = 4;
+                                menuState = 4;
                                 StartCoroutine(check("a2"));
                             }
                             else
@@ -428,8 +428,8 @@ public class Shop : MonoBehaviour
                             }
                             break;
                         case 3:
-                            a2 = 0;
-                            aa = 3;
+                            saveIndex = 0;
+                            menuState = 3;
                             choose2.anchoredPosition = new Vector2(250, 150);
                             choose2.sizeDelta += new Vector2(200, 70);
                             Save.SetActive(false);
@@ -440,60 +440,60 @@ public class Shop : MonoBehaviour
 
             }
 
-            if (aa == 1 || aa == 6)
+            if (menuState == 1 || menuState == 6)
             {
-                aa = 2;
+                menuState = 2;
             }
         }
 
     }
 
 
-    IEnumerator check(string X)
+    IEnumerator check(string slot)
     {
         Check.SetActive(true);
-        while (aa == 5 || aa == 4)
+        while (menuState == 5 || menuState == 4)
         {
             yield return null;
-            if (Input.GetKeyDown(KeyCode.RightArrow) && a3 > 0 && aa == 5)
+            if (Input.GetKeyDown(KeyCode.RightArrow) && checkIndex > 0 && menuState == 5)
             {
-                a3 = 0;
+                checkIndex = 0;
                 choose3.anchoredPosition += new Vector2(200, 0);
             }
-            if (Input.GetKeyDown(KeyCode.LeftArrow) && a3 < 1 && aa == 5)
+            if (Input.GetKeyDown(KeyCode.LeftArrow) && checkIndex < 1 && menuState == 5)
             {
-                a3 = 1;
+                checkIndex = 1;
                 choose3.anchoredPosition += new Vector2(-200, 0);
             }
-            if (Input.GetKeyDown(KeyCode.Escape) && aa == 5)
+            if (Input.GetKeyDown(KeyCode.Escape) && menuState == 5)
             {
                 choose3.anchoredPosition = new Vector2(100, 15);
-                a3 = 0;
-                aa = 6;
+                checkIndex = 0;
+                menuState = 6;
                 Check.SetActive(false);
                 yield break;
             }
             if (Input.GetKeyDown(EnterKey) || Input.GetKeyDown(KeyCode.Return))
             {
-                if (aa == 5)
+                if (menuState == 5)
                 {
-                    if (a3 == 1)
+                    if (checkIndex == 1)
                     {
-                        PlayerPrefs.SetString("shop" + X, shopName);
-                        PlayerPrefs.SetInt("nowpage" + X,
+                        PlayerPrefs.SetString("shop" + slot, shopName);
+                        PlayerPrefs.SetInt("nowpage" + slot,
                                PlayerPrefs.GetString("choose") == "" ? 0 : PlayerPrefs.GetInt("nowpage" + PlayerPrefs.GetString("choose")));
-                        gameController.Saving(X);
+                        gameController.Saving(slot);
                     }
-                    a3 = 0;
-                    aa = 6;
+                    checkIndex = 0;
+                    menuState = 6;
                     choose3.anchoredPosition = new Vector2(100, 15);
                     Check.SetActive(false);
                     yield break;
                 }
             }
-            if (aa == 4)
+            if (menuState == 4)
             {
-                aa = 5;
+                menuState = 5;
             }
         }
     }
