@@ -44,7 +44,6 @@ public class MenuCrystal : MonoBehaviour
     /// </summary>
     void move()
     {
-        Vector2 pos;
         wayIndex = Random.Range(0, 12);
         int i = 0; //x方向 0不變 1右 -1左
         Vector2 mypos = crystal.anchoredPosition;
@@ -82,7 +81,6 @@ public class MenuCrystal : MonoBehaviour
             if (wayIndex > 11) { wayIndex -= 12; }
         }
 
-        pos = mypos;
-        print(pos.ToString() + string.Format(" {0}:{1} ", i, wayIndex) + (Way[wayIndex] * 0.8f).ToString());
+        print(mypos.ToString() + string.Format(" {0}:{1} ", i, wayIndex) + (Way[wayIndex] * 0.8f).ToString());
     }
 }

@@ -37,8 +37,8 @@ namespace neat
             }
          
             RaycastHit2D hit = Physics2D.BoxCast(
-            (Vector2)(Player.transform.position + Vector3.down * 0.1f),
-            new Vector2(0.02f,3.8f), 0, (Vector2)Vector3.right * PlayerController.LR,
+            Player.transform.position + Vector3.down * 0.1f,
+            new Vector2(0.02f,3.8f), 0, Vector3.right * PlayerController.LR,
             d, 1 << 2);
 
             if (hit.collider == null)
@@ -46,12 +46,12 @@ namespace neat
             else 
                 Player.transform.position += Vector3.right * hit.distance * PlayerController.LR;
 
-            if (Physics2D.OverlapBox((Vector2)(Player.transform.position + Vector3.down * 0.1f),
+            if (Physics2D.OverlapBox(Player.transform.position + Vector3.down * 0.1f,
                 new Vector2(0.02f, 3.8f), 0, 1 << 1) != null)
             {
                 for (int i = 1; i < 7; i++)
                 {
-                    var temp = Physics2D.OverlapBox((Vector2)(Player.transform.position + Vector3.up * i + Vector3.down * 0.1f),
+                    var temp = Physics2D.OverlapBox(Player.transform.position + Vector3.up * i + Vector3.down * 0.1f,
                                                  new Vector2(0.02f, 3.8f), 0, 1 << 1);
                     if (temp == null)
                     {
@@ -62,7 +62,7 @@ namespace neat
                     {
                         for (int j = 1; j < 6; j++)
                         {
-                            if (Physics2D.OverlapBox((Vector2)(Player.transform.position + Vector3.right * PlayerController.LR * j + Vector3.down * 0.1f),
+                            if (Physics2D.OverlapBox(Player.transform.position + Vector3.right * PlayerController.LR * j + Vector3.down * 0.1f,
                                      new Vector2(0.02f, 3.8f), 0, 1 << 1) == null)
                             {
                                 Player.transform.position += Vector3.right * PlayerController.LR * j ;
