@@ -77,15 +77,15 @@ public class BackBag : MonoBehaviour
     }
 
     /// <summary>
-    /// Applies delta a only if the result stays non-negative, so a spend the player cannot afford
+    /// Applies a delta only if the result stays non-negative, so a spend the player cannot afford
     /// is ignored; the labels redraw either way. {0:000} pads to three digits, so 7 coins show as
     /// 007 and 1234 as 1234.
     /// </summary>
-    public void bagcoin(int a)
+    public void bagcoin(int delta)
     {
-        if (coin + a >= 0)
+        if (coin + delta >= 0)
         {
-            coin += a;
+            coin += delta;
         }
         
         BagCoin.text = string.Format("背    包                        金幣  {0:000}", coin);
@@ -97,12 +97,12 @@ public class BackBag : MonoBehaviour
     /// Uses the same non-negative guard as bagcoin. Only a delta of exactly -1 that passes the
     /// guard also raises CrystalLevel[0], not the current crystal's entry.
     /// </summary>
-    public void bagcookie(int a)
+    public void bagcookie(int delta)
     {
-        if (cookie + a >= 0)
+        if (cookie + delta >= 0)
         {
-            cookie = cookie + a;
-            if (a == -1)
+            cookie = cookie + delta;
+            if (delta == -1)
             {
                 CrystalLevel[0]++;
             }

@@ -134,17 +134,17 @@ public class Boss_Move : MonoBehaviour
         }
     }
 
-    void attackAudio(int a)
+    void attackAudio(int clip)
     {
-        if (a == 0)
+        if (clip == 0)
         {
             audio.PlayOneShot(attack1);
         }
-        if (a == 1)
+        if (clip == 1)
         {
             audio.PlayOneShot(attack2);
         }
-        if(a == 2)
+        if(clip == 2)
         {
             audio.PlayOneShot(attack3);
         }

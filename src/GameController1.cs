@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 public class GameController1 : GameController
 {
-    private bool m = true;
+    private bool monsterReward = true;
     [SerializeField] Sprite BOSS;
     [SerializeField] Sprite skilL2;
     [SerializeField] Sprite skilL3;
@@ -76,7 +76,7 @@ public class GameController1 : GameController
 
         if (GameController.monsterNumber <= 0)
         {
-            m = false;
+            monsterReward = false;
         }
 
         skill2 = GameObject.Find("Skill2").GetComponentsInParent<Image>();
@@ -208,11 +208,11 @@ public class GameController1 : GameController
 
                 saveDate.monsterNumber = 100 - GameController.monsterNumber;
 
-                if (GameController.monsterNumber <= 0 && m)
+                if (GameController.monsterNumber <= 0 && monsterReward)
                 {
                     WriteNote(3);
                     GameController.power += 3;
-                    m = false;
+                    monsterReward = false;
                 }
             }
             if (Conversation.Talk[GameController.clickNumber].Say == "dieBoss" && totalTime - tempTime > 1.3)

@@ -36,9 +36,9 @@ public class MenuAudio : MonoBehaviour
         }
     }
 
-    bool menuOn(int a)
+    bool menuOn(int id)
     {
-        switch (a)
+        switch (id)
         {
             case 0:
                 return true;

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class MenuBackground : MonoBehaviour
 {
-    float a;
+    float elapsed;
     void Awake()
     {
         
@@ -10,8 +10,8 @@ public class MenuBackground : MonoBehaviour
 
     void Update()
     {
-        a += Time.deltaTime;
-        if(a > 1)
+        elapsed += Time.deltaTime;
+        if(elapsed > 1)
         {
             transform.rotation = Quaternion.Euler(transform.eulerAngles.x, transform.eulerAngles.y + b, transform.eulerAngles.z);
         }

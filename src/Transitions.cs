@@ -10,39 +10,39 @@ public class Transitions : MonoBehaviour
         animator = GetComponent<Animator>();
     }
 
-    public void Transition(int x)
+    public void Transition(int type)
     {
-        if (x == 0)
+        if (type == 0)
             StartCoroutine(transitions());
     }
-    public void Transition(int x,BB C)
+    public void Transition(int type,Callback callback)
     {
-        StartCoroutine(transitions( x,  C));
+        StartCoroutine(transitions( type,  callback));
     }
-    public void Transition(string a)
+    public void Transition(string scene)
     {
-        StartCoroutine(transitions(a));
+        StartCoroutine(transitions(scene));
     }
-    IEnumerator transitions(string a)
+    IEnumerator transitions(string scene)
     {
         animator.SetTrigger("A");
 
         yield return new WaitForSeconds(1);
-        SceneManager.LoadScene(a);
+        SceneManager.LoadScene(scene);
     }
     IEnumerator transitions()
     {
         animator.SetTrigger("AA");
         yield return new WaitForSeconds(1);//等待下一個畫面完成
     }
-    IEnumerator transitions(int b,BB C)
+    IEnumerator transitions(int type,Callback callback)
     {
-        if (b==0)
+        if (type==0)
             animator.SetTrigger("AA");
-        else if (b == 1)
+        else if (type == 1)
             animator.SetTrigger("A");
         yield return new WaitForSeconds(0.75f);//等待下一個畫面完成
-        C.Invoke();
+        callback.Invoke();
         yield return new WaitForSeconds(0.75f);//等待下一個畫面完成
 
     }

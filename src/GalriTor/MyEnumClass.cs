@@ -25,7 +25,7 @@ public enum Step     //劇情階段
 
 
 
-public delegate void BB() ;         //自訂義delegate
+public delegate void Callback() ;         //自訂義delegate
 
 internal enum Trigger  //主角animaotr參數類型列舉
 {

@@ -23,7 +23,7 @@ namespace GalriTor
         [Header("裝備主小精靈")]
         [SerializeField]
         public CrystalSkill MainCrystal;
-        private bool crystalEquippeed = true;
+        private bool crystalEquipped = true;
 
         BackBag backBag;
 
@@ -89,7 +89,7 @@ namespace GalriTor
 
         private void Update()
         {
-            if (crystalEquippeed)
+            if (crystalEquipped)
             {
                 SkillActive();
             }
